@@ -1,6 +1,5 @@
 // Stand-in for the framework's settings and translation (bririlin.common.cfg).
-namespace bririlin.common.cfg
-{
+namespace bririlin.common.cfg{
 	using System;
 
 public class Config

@@ -1,7 +1,6 @@
 // Stand-in for the framework's forms (bririlin.unity.form, bririlin.unity.ui): one stack of forms,
 // drawn bottom up on one screen.
-namespace bririlin.unity.form
-{
+namespace bririlin.unity.form{
 	using System.Collections.Generic;
 	using bririlin.unity.graph;
 
@@ -94,8 +93,7 @@ public class FormManager
 }
 }
 
-namespace bririlin.unity.ui
-{
+namespace bririlin.unity.ui{
 	using System;
 	using bririlin.unity.form;
 	using bririlin.unity.graph;

@@ -1,7 +1,6 @@
 // Stand-in for the framework's renderer (bririlin.unity.graph): a Graphics keeps what is drawn on
 // it as lines of text, and every Image is blank.
-namespace bririlin.unity.graph
-{
+namespace bririlin.unity.graph{
 	using System;
 	using System.Collections.Generic;
 

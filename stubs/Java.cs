@@ -1,6 +1,5 @@
 // Stand-in for the Java compatibility layer (java.lang, java.io) of the game's framework.
-namespace java.lang
-{
+namespace java.lang{
 	using System;
 
 public class JSystem
@@ -40,8 +39,7 @@ public class JInteger
 }
 }
 
-namespace java.io
-{
+namespace java.io{
 	using System.IO;
 
 public class InputStream

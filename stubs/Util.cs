@@ -1,7 +1,6 @@
 // Stand-in for the framework's utilities (bririlin.unity.util), with the sound device stand-in:
 // Sound and SoundPlayer only keep whether a sound is playing.
-namespace bririlin.unity.util
-{
+namespace bririlin.unity.util{
 	using System;
 	using java.io;
 

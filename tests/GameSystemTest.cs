@@ -7,8 +7,7 @@ using game;
 using java.io;
 using Xunit;
 
-namespace tests
-{
+namespace tests{
 
 public class GameSystemTest : GameTest
 {

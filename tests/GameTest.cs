@@ -8,8 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace tests
-{
+namespace tests{
 
 // Starts the game as the program does, with an empty form stack and event table.
 public class GameTest

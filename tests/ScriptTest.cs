@@ -9,8 +9,7 @@ using java.lang;
 using main;
 using Xunit;
 
-namespace tests
-{
+namespace tests{
 
 public class ScriptTest : GameTest
 {
