@@ -6,7 +6,7 @@ namespace main{
 public class Main
 {
 	static Sound jingle_;
-	static Sound jingleBgm_;
+	static int jingleBgm_ = -1;
 	static int jingleFrames_;
 
 	//------------------------------------------------------------
@@ -31,9 +31,9 @@ public class Main
 		if (jingleFrames_ > 0 && --jingleFrames_ == 0)
 		{
 			jingle_.Stop();
-			if (jingleBgm_ != null)
+			if (jingleBgm_ != -1)
 			{
-				SoundPlayer.GetInstance().Play(jingleBgm_);
+				AppData.apdat_.PlayBgm(jingleBgm_);
 			}
 		}
 	}
@@ -41,16 +41,15 @@ public class Main
 	// The BGM that is playing stops while the jingle sounds, and plays again after frames.
 	public static void SetJingle(Sound jingle, int frames)
 	{
-		jingleBgm_ = null;
+		jingleBgm_ = -1;
 		for (int i = 0; i < AppData.BGM.Length; i++)
 		{
-			Sound bgm = AppData.apdat_.resSound_.sound[AppData.BGM[i]];
-			if (bgm.GetState() == 2)
+			if (AppData.apdat_.resSound_.sound[AppData.BGM[i]].GetState() == 2)
 			{
-				jingleBgm_ = bgm;
-				bgm.Stop();
+				jingleBgm_ = AppData.BGM[i];
 			}
 		}
+		AppData.apdat_.PlayBgm(-1);
 		jingle_ = jingle;
 		jingleFrames_ = frames;
 	}
