@@ -996,9 +996,9 @@ public partial class AppData
 		}
 	}
 
-	public FastVector DeserializeHumans(InputStream var_is)
+	public FastVector DeserializeHumans(InputStream input)
 	{
-		int humansCount = StreamUtil.ReadInt(var_is);
+		int humansCount = StreamUtil.ReadInt(input);
 		if (humansCount == -1)
 		{
 			return null;
@@ -1013,7 +1013,7 @@ public partial class AppData
 		for (int i = 0; i < humans.elementCount; i++)
 		{
 			Human human = (Human)humans.elementData[i];
-			human.Deserialize(var_is);
+			human.Deserialize(input);
 		}
 		return humans;
 	}
@@ -1032,16 +1032,16 @@ public partial class AppData
 		}
 	}
 
-	public FastVector DeserializeScripts(InputStream var_is)
+	public FastVector DeserializeScripts(InputStream input)
 	{
 		FastVector scripts = new FastVector();
-		int num = StreamUtil.ReadInt(var_is);
+		int num = StreamUtil.ReadInt(input);
 		for (int i = 0; i < num; i++)
 		{
-			int[] script = new int[StreamUtil.ReadInt(var_is)];
+			int[] script = new int[StreamUtil.ReadInt(input)];
 			for (int j = 0; j < script.Length; j++)
 			{
-				script[j] = StreamUtil.ReadInt(var_is);
+				script[j] = StreamUtil.ReadInt(input);
 			}
 			scripts.AddElement(script);
 		}

@@ -80,12 +80,12 @@ public class StreamUtil
 		}
 	}
 
-	public static int ReadInt(InputStream var_is)
+	public static int ReadInt(InputStream input)
 	{
 		int value = 0;
 		for (int i = 0; i < 4; i++)
 		{
-			value = (value << 8) | var_is.Read();
+			value = (value << 8) | input.Read();
 		}
 		return value;
 	}

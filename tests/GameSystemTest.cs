@@ -71,13 +71,13 @@ public class GameSystemTest : GameTest
 		apdat_.SerializeScripts(os, scripts);
 
 		ms.Position = 0;
-		InputStream var_is = new InputStream(ms);
-		FastVector loaded = apdat_.DeserializeHumans(var_is);
+		InputStream input = new InputStream(ms);
+		FastVector loaded = apdat_.DeserializeHumans(input);
 		Human human = (Human)loaded.elementData[0];
 		Assert.Equal(2, loaded.elementCount);
 		Assert.Equal(new[]{3, -5, 70000}, new[]{human.kind_, human.x_, human.y_});
-		Assert.Null(apdat_.DeserializeHumans(var_is));
-		FastVector loadedScripts = apdat_.DeserializeScripts(var_is);
+		Assert.Null(apdat_.DeserializeHumans(input));
+		FastVector loadedScripts = apdat_.DeserializeScripts(input);
 		Assert.Equal(new[]{1, 2}, (int[])loadedScripts.elementData[0]);
 		Assert.Empty((int[])loadedScripts.elementData[1]);
 	}

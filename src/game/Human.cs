@@ -15,11 +15,11 @@ public class Human
 		StreamUtil.WriteInt(os, y_);
 	}
 
-	public void Deserialize(InputStream var_is)
+	public void Deserialize(InputStream input)
 	{
-		kind_ = StreamUtil.ReadInt(var_is);
-		x_ = StreamUtil.ReadInt(var_is);
-		y_ = StreamUtil.ReadInt(var_is);
+		kind_ = StreamUtil.ReadInt(input);
+		x_ = StreamUtil.ReadInt(input);
+		y_ = StreamUtil.ReadInt(input);
 	}
 }
 }
