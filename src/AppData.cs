@@ -280,9 +280,9 @@ public partial class AppData
 				{
 					save_.ints[33]++;
 				}
-				if (!CheckAlreadyEvent(EVENT_FIRST_TERRTORY_TICKET1))
+				if (!CheckAlreadyEvent(EVENT_FIRST_TERRITORY_TICKET1))
 				{
-					apdat_.ExecEvent(EVENT_FIRST_TERRTORY_TICKET1);
+					apdat_.ExecEvent(EVENT_FIRST_TERRITORY_TICKET1);
 				}
 				break;
 
@@ -1175,33 +1175,33 @@ public partial class AppData
 	
 	public int[] GetCrossPoint(int x1, int y1, int x2, int y2, bool side)
 	{
-		int x3 = TransormTopViewX(x1, y1);
-		int y3 = TransormTopViewY(x1, y1);
-		int x4 = TransormTopViewX(x2, y2);
-		int y4 = TransormTopViewY(x2, y2);
+		int x3 = TransformTopViewX(x1, y1);
+		int y3 = TransformTopViewY(x1, y1);
+		int x4 = TransformTopViewX(x2, y2);
+		int y4 = TransformTopViewY(x2, y2);
 		if (side)
 		{
-			crossPointTmp_[0] = TransormIsometricViewX(x4, y3);
-			crossPointTmp_[1] = TransormIsometricViewY(x4, y3);
+			crossPointTmp_[0] = TransformIsometricViewX(x4, y3);
+			crossPointTmp_[1] = TransformIsometricViewY(x4, y3);
 		}
 		else
 		{
-			crossPointTmp_[0] = TransormIsometricViewX(x3, y4);
-			crossPointTmp_[1] = TransormIsometricViewY(x3, y4);
+			crossPointTmp_[0] = TransformIsometricViewX(x3, y4);
+			crossPointTmp_[1] = TransformIsometricViewY(x3, y4);
 		}
 		return crossPointTmp_;
 	}
 	
 	public int[][] GetCrossPoint(int x1, int y1, int x2, int y2)
 	{
-		int x3 = TransormTopViewX(x1, y1);
-		int y3 = TransormTopViewY(x1, y1);
-		int x4 = TransormTopViewX(x2, y2);
-		int y4 = TransormTopViewY(x2, y2);
-		crossPoint2Tmp_[0][0] = TransormIsometricViewX(x4, y3);
-		crossPoint2Tmp_[0][1] = TransormIsometricViewY(x4, y3);
-		crossPoint2Tmp_[1][0] = TransormIsometricViewX(x3, y4);
-		crossPoint2Tmp_[1][1] = TransormIsometricViewY(x3, y4);
+		int x3 = TransformTopViewX(x1, y1);
+		int y3 = TransformTopViewY(x1, y1);
+		int x4 = TransformTopViewX(x2, y2);
+		int y4 = TransformTopViewY(x2, y2);
+		crossPoint2Tmp_[0][0] = TransformIsometricViewX(x4, y3);
+		crossPoint2Tmp_[0][1] = TransformIsometricViewY(x4, y3);
+		crossPoint2Tmp_[1][0] = TransformIsometricViewX(x3, y4);
+		crossPoint2Tmp_[1][1] = TransformIsometricViewY(x3, y4);
 		return crossPoint2Tmp_;
 	}
 	

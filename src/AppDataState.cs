@@ -12,7 +12,7 @@ public partial class AppData
 	// 音楽のサウンド番号
 	public static readonly int[] BGM = {0, 1, 2, 3};
 	public const int RESCOM_SEB_NUM5_MONEY = 34;
-	public const int EVENT_FIRST_TERRTORY_TICKET1 = 146;
+	public const int EVENT_FIRST_TERRITORY_TICKET1 = 146;
 	// ポップアップメッセージの表示フレーム数
 	public const int POPUP_FRAMES = 90;
 
@@ -138,22 +138,22 @@ public partial class AppData
 	}
 
 	// The map's isometric view (a 2:1 diamond) to the top view and back.
-	public int TransormTopViewX(int x, int y)
+	public int TransformTopViewX(int x, int y)
 	{
 		return x + 2 * y;
 	}
 
-	public int TransormTopViewY(int x, int y)
+	public int TransformTopViewY(int x, int y)
 	{
 		return 2 * y - x;
 	}
 
-	public int TransormIsometricViewX(int x, int y)
+	public int TransformIsometricViewX(int x, int y)
 	{
 		return (x - y) / 2;
 	}
 
-	public int TransormIsometricViewY(int x, int y)
+	public int TransformIsometricViewY(int x, int y)
 	{
 		return (x + y) / 4;
 	}

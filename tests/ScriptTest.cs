@@ -160,7 +160,7 @@ public class ScriptTest : GameTest
 	[Fact]
 	public void TicketsCountedAndTheirEventsRun()
 	{
-		Event(AppData.EVENT_FIRST_TERRTORY_TICKET1, new[]{0, 1});
+		Event(AppData.EVENT_FIRST_TERRITORY_TICKET1, new[]{0, 1});
 		Event(147, new[]{4, 0});
 		apdat_.eventMsgs_ = new[]{"n<0>"};
 		Run(18);
