@@ -193,7 +193,7 @@ public partial class AppData
 					// time, so repeated grants just add to haveNum_.
 					if (chipModel.state_ == 0)
 					{
-						form = new SubForm(23);
+						form = new SubForm(SubForm.TYPE_CHIP);
 						form.chipModel_ = chipModel;
 						Push(form);
 						chipModel.ChangeState(1);
@@ -234,7 +234,7 @@ public partial class AppData
 				
 				if (chipModel.state_ == 0)
 				{
-					form = new SubForm(23);
+					form = new SubForm(SubForm.TYPE_CHIP);
 					form.chipModel_ = chipModel;
 					Push(form);
 					chipModel.ChangeState(1);
@@ -308,7 +308,7 @@ public partial class AppData
 			case 21:
 				// 領主画面を開きます。
 				frmGame_.openLord_ = lordData_[scr[1]];
-				frmGame_.ChangeState(9);
+				frmGame_.ChangeState(FrmGame.STATE_LORD);
 				break;
 			
 			case 23:
@@ -448,12 +448,12 @@ public partial class AppData
 						// always switch.
 						if (apdat_.map_.mcViewLeft_ >= 3)
 						{
-							frmGame_.ChangeState(14);
+							frmGame_.ChangeState(FrmGame.STATE_SHOGUNATE);
 						}
 					}
 					else
 					{
-						frmGame_.ChangeState(14);
+						frmGame_.ChangeState(FrmGame.STATE_SHOGUNATE);
 					}
 				}
 				break;
