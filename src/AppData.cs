@@ -247,13 +247,11 @@ public partial class AppData
 				break;
 
 			case 14:
-				TerritoryData te = territoryData_[scr[1]];
-				frmGame_.StartCapture(te);
+				frmGame_.StartCapture(territoryData_[scr[1]]);
 				break;
 			
 			case 16:
-				ItemData item = itemData_[scr[1]];
-				item.Find();
+				itemData_[scr[1]].Find();
 				break;
 
 			case 17:
@@ -488,10 +486,7 @@ public partial class AppData
 	public bool CheckTermScript(int[] terms)
 	{
 		long tmp = 0;
-		
-		tmp = 0;
-		int[] tarr = terms;
-		int type = tarr[1];
+		int type = terms[1];
 		int j = 2;
 
 		bool ok = true;
@@ -510,7 +505,7 @@ public partial class AppData
 
 			case 2:
 				// 発生済み
-				ok = CheckAlreadyEvent(tarr[j++]);
+				ok = CheckAlreadyEvent(terms[j++]);
 				break;
 
 			case 3:
@@ -528,14 +523,14 @@ public partial class AppData
 				break;
 
 			case 6:
-				ok = (characters_[tarr[j++]].state_ == 1);
+				ok = (characters_[terms[j++]].state_ == 1);
 				break;
 			
 			case 7:
-				ChipModel chipModel = chipModels_[tarr[j++]];
+				ChipModel chipModel = chipModels_[terms[j++]];
 				// With bounds present the chip is measured as a count; without them only its state
 				// is checked.
-				if (j < tarr.Length)
+				if (j < terms.Length)
 				{
 					if (chipModel.Check(128))
 					{
@@ -555,7 +550,7 @@ public partial class AppData
 				break;
 			
 			case 8:
-				LordData lordData = lordData_[tarr[j++]];
+				LordData lordData = lordData_[terms[j++]];
 				ok = (lordData.state_ == 2);
 				break;
 
@@ -566,26 +561,26 @@ public partial class AppData
 
 			case 12:
 				// 商品生産数
-				tmp += apdat_.itemData_[tarr[j++]].goodsMakes_;
+				tmp += apdat_.itemData_[terms[j++]].goodsMakes_;
 				break;
 			
 			case 13:
 				// 商品販売数
-				tmp += apdat_.itemData_[tarr[j++]].goodsSales_;
+				tmp += apdat_.itemData_[terms[j++]].goodsSales_;
 				break;
 			
 			case 14:
 				// チップのバリエーション
-				tmp = technology_[tarr[j++]];
+				tmp = technology_[terms[j++]];
 				break;
 			
 			case 15:
-				ok = (itemData_[tarr[j++]].state_ == 3);
+				ok = (itemData_[terms[j++]].state_ == 3);
 				break;
 
 			case 16:
 				// スキルチップを入手しているかどうか
-				ok = (save_.ints[28 + tarr[j++]] == 1);
+				ok = (save_.ints[28 + terms[j++]] == 1);
 				break;
 			
 			case 17:
@@ -610,12 +605,12 @@ public partial class AppData
 
 		// Bounds apply only when the check so far passed. The lower bound is inclusive; the upper
 		// bound, if given, is too: [min, max] with min=3, max=5 passes for 3 to 5.
-		if (ok && j < tarr.Length)
+		if (ok && j < terms.Length)
 		{
-			ok = (tarr[j] <= tmp && (tarr.Length <= j + 1 || !(tmp > tarr[j + 1])));
+			ok = (terms[j] <= tmp && (terms.Length <= j + 1 || !(tmp > terms[j + 1])));
 		}
 	
-		if (tarr[0] == 1)
+		if (terms[0] == 1)
 		{
 			ok = !ok;
 		}
